@@ -1,0 +1,37 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using TestMaker.Persistence.Entities;
+using TestMaker.Security;
+
+namespace TestMaker.Persistence.EntityConfigurations;
+
+public class SubjectEntityConfiguration : IEntityTypeConfiguration<SubjectEntity>
+{
+    private readonly ISecurityContext _securityContext;
+
+    public SubjectEntityConfiguration(ISecurityContext securityContext)
+    {
+        _securityContext = securityContext ?? throw new ArgumentNullException(nameof(securityContext));
+    }
+    
+    public void Configure(EntityTypeBuilder<SubjectEntity> builder)
+    {
+        builder.HasKey(x => x.Id);
+        builder.ToTable("Subjects", "dbo");
+
+        if (_securityContext.IsSysAdmin)
+        {
+            builder.HasQueryFilter(x => !x.IsDeleted);
+        }
+        else
+        {
+            builder.HasQueryFilter(x => !x.IsDeleted && x.CompanyId == _securityContext.CurrentUser.CompanyId);
+        }
+        
+        builder.Property(x => x.Id).IsRequired().ValueGeneratedOnAdd();
+
+        builder.Property(x => x.Name).IsRequired().HasMaxLength(255);
+        
+        builder.HasOne(w => w.Company);
+    }
+}

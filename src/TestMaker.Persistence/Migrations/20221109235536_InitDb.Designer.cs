@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+using TestMaker.Persistence.Contexts;
+
+namespace TestMaker.Persistence.Migrations
+{
+    public partial class InitDb : Migration
+    {
+    }
+}
