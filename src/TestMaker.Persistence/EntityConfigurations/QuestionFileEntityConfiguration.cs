@@ -10,5 +10,6 @@ public class QuestionFileEntityConfiguration : IEntityTypeConfiguration<Question
     {
         builder.ToTable("QuestionFiles", "dbo");
         builder.HasKey(table => new { table.QuestionId, table.FileResourceId });
+        builder.HasOne(x => x.File).WithMany().HasForeignKey(x => x.FileResourceId);
     }
 }

@@ -6,6 +6,8 @@ using TestMaker.Persistence.Contexts;
 
 namespace TestMaker.Persistence.Migrations
 {
+    [DbContext(typeof(TestMakerDbContext))]
+    [Migration("20221109235536_InitDb")]
     public partial class InitDb : Migration
     {
     }

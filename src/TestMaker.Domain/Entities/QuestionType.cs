@@ -1,0 +1,8 @@
+namespace TestMaker.Domain.Entities;
+
+public enum QuestionType
+{
+    Article,
+    Essay,
+    Passage
+}

@@ -1,0 +1,9 @@
+namespace TestMaker.Persistence.Entities;
+
+public enum FileResourceType
+{
+    Image,
+    Audio,
+    Video,
+    Document
+}

@@ -1,0 +1,6 @@
+namespace TestMaker.Security;
+
+public class CurrentUser
+{
+    public Guid CompanyId { get; set; }
+}

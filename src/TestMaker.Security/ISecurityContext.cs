@@ -1,0 +1,7 @@
+namespace TestMaker.Security;
+
+public interface ISecurityContext
+{
+    bool IsSysAdmin { get; }
+    CurrentUser CurrentUser { get; }
+}
