@@ -80,7 +80,6 @@ public sealed class DataAccessTests : IDisposable
         using (var context = Context(SysAdmin))
         {
             context.AddRange(question, file, new SubjectLevelEntity { Subject = subject, Level = level });
-            context.SaveChanges();
             context.QuestionFiles.Add(new QuestionFileEntity { QuestionId = question.Id, FileResourceId = file.Id });
             context.SaveChanges();
         }
