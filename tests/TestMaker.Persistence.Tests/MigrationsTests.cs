@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using TestMaker.Domain.Entities;
@@ -50,6 +52,26 @@ public class MigrationsTests
         // SQL Server refuses a table reached by two cascade paths.
         Assert.DoesNotContain(script.Split('\n'), line => line.Contains("REFERENCES [dbo]") && line.Contains("CASCADE"));
         Assert.DoesNotContain(script.Split('\n'), line => line.Contains("[Companies] ([Id]) ON DELETE CASCADE"));
+    }
+
+    [Fact]
+    public void Up_WritesTheSeedDatesTheSameWayInADayFirstCulture()
+    {
+        var current = CultureInfo.CurrentCulture;
+        // Day first, and years of the Buddhist calendar.
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+        try
+        {
+            var dates = Regex.Matches(Script(null, null), @"'([^']*)',\d\)[,;]").Select(match => match.Groups[1].Value).ToList();
+
+            Assert.Equal(1 + 6 + 7 + 4 + 3, dates.Count);
+            Assert.All(dates, date =>
+                Assert.InRange(DateTime.ParseExact(date, "s", CultureInfo.InvariantCulture), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = current;
+        }
     }
 
     [Fact]
